@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class obstaclesetup : MonoBehaviour {
+
+	public GameObject[] obstacles;
+	public Vector3 spawnValues;
+	public int hazardCount;
+	public GameObject[] obstaclehold;
+
+
+	// Use this for initialization
+	void Start () {
+
+		// The array length is fixed by hazardCount at start. ReArrange fills one slot per index.
+		obstaclehold = new GameObject[(int)hazardCount];
+
+		ReArrange ();
+	}
+
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+	public void ReArrange()
+	{
+		for (int i = 0; i < hazardCount; i++) {
+			
+			GameObject obstacleToSpawn = obstacles[Random.Range(0,(int)obstacles.Length)];
+			
+			Vector3 spawnPosition = new Vector3 (Random.Range (-spawnValues.x, spawnValues.x), spawnValues.y, Random.Range (-spawnValues.z, spawnValues.z));
+			Quaternion spawnRotation = Quaternion.identity;
+			GameObject hold = (GameObject)Instantiate (obstacleToSpawn, spawnPosition, spawnRotation);
+			// Overlap checks only run when slot i is already filled, so on the first call from
+			// Start they are skipped.
+			if (obstaclehold [i] != null) {
+				for (int j = 0; j < obstaclehold.Length; j++) {
+					while ((hold.GetComponent<BoxCollider> ().bounds).Intersects (obstaclehold[j].GetComponent<BoxCollider>().bounds)) {
+						hold.transform.position = new Vector3 (Random.Range (-spawnValues.x, spawnValues.x), spawnValues.y, Random.Range (-spawnValues.z, spawnValues.z));
+						Debug.Log ("yep");
+					}
+				}
+			}
+			obstaclehold [i] = hold;
+		}
+	}
+}
