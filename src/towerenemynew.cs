@@ -265,13 +265,17 @@ public class towerenemynew : MonoBehaviour {
 
     /// <summary>
     /// Only enemies that reached the base have died set, so only they cost lowlive1 lives. Enemies
-    /// killed by health loss do not.
+    /// killed by health loss count one kill instead.
     /// </summary>
     public void OnDestroy()
     {
         if (died)
         {
             control.GetComponent<moneymanager>().loselife(lowlive1);
+        }
+        else if (health.currenthealth <= 0)
+        {
+            trackPR.mostkills++;
         }
     }
 }

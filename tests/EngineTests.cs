@@ -1,0 +1,82 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The stand-in engine running the game's scripts: pools, timers, agents, the frame loop.</summary>
+public class EngineTests : SceneTest
+{
+    static GameObject Bullet()
+    {
+        var b = Engine.Prefab("bullet");
+        var box = b.AddComponent<BoxCollider>();
+        b.AddComponent<Rigidbody>().useGravity = false;
+        var move = b.AddComponent<bulletmove>();
+        var destroy = b.AddComponent<bulletdestroy>();
+        move.blood = destroy.blood = Make("blood", b.transform).AddComponent<ParticleSystem>();
+        destroy.bull = Make("bull", b.transform);
+        destroy.spherecol = move.spherecol = box;
+        destroy.bullmove = move;
+        move.bulletDestroy = destroy;
+        move.bulletflesh = b.AddComponent<AudioSource>();
+        destroy.speed1 = 10; move.damage = 10;
+        return b;
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void EnemyBulletPoolHandsOutInactiveCopiesAndGrowsOnlyWhenAllowed(bool willGrow)
+    {
+        var pool = Make("pool").AddComponent<enemybulletpooler>();
+        pool.pooledObject = Bullet();
+        pool.pooledAmount = 2;
+        pool.willGrow = willGrow;
+        Engine.Step();
+
+        var first = pool.GetPooledObject();
+        Assert.NotSame(pool.pooledObject, first);
+        Assert.False(first.activeSelf);
+        first.SetActive(true);
+        pool.GetPooledObject().SetActive(true);
+        var third = pool.GetPooledObject();
+        Assert.Equal(willGrow, third != null);
+    }
+
+    [Fact]
+    public void PooledBulletFliesForwardAndReturnsToItsPoolAfterFourSeconds()
+    {
+        var pool = Make("pool").AddComponent<bulletpooler>();
+        pool.pooledObject = Bullet();
+        pool.pooledAmount = 1;
+        pool.willGrow = false;
+        Engine.Step();
+
+        var bullet = bulletpooler.current.GetPooledObject();
+        bullet.transform.position = Vector3.zero;
+        bullet.SetActive(true);
+        Engine.Run(3.9f);
+        Assert.True(bullet.activeSelf);
+        Assert.InRange(bullet.transform.position.z, 30f, 40f);
+        Engine.Run(0.2f);
+        Assert.False(bullet.activeSelf);
+        Assert.Same(bullet, bulletpooler.current.GetPooledObject());
+    }
+
+    [Fact]
+    public void EnemyWalksToTheBaseUnderItsAgentAndCostsALife()
+    {
+        var control = Make("control", null, "control");
+        var money = control.AddComponent<moneymanager>();
+        money.lives = 5;
+        var goal = Make("base", null, "target");
+        goal.transform.position = new Vector3(0, 0, 10);
+        var enemy = Object.Instantiate(TowerDefenseScene.Enemy(), Vector3.zero, Quaternion.identity);
+
+        Engine.Run(1f);
+        float z = enemy.transform.position.z;
+        Assert.InRange(z, 1.5f, 3.1f);
+        Assert.Equal(0f, enemy.transform.position.x, 3);
+        Engine.Run(6f);
+        Assert.True(enemy == null);
+        Assert.Equal(4, money.lives);
+    }
+}
