@@ -11,7 +11,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string objectName;
+        public virtual string name { get => objectName; set => objectName = value; }
         internal bool destroyed;
 
         static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
@@ -118,6 +119,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
@@ -487,7 +489,6 @@ namespace UnityEngine
                 if (c is Transform) continue;
                 var nc = (Component)Activator.CreateInstance(c.GetType(), true);
                 nc.gameObject = go;
-                nc.name = c.name;
                 nc.CopyFrom(c);
                 go.components.Add(nc);
                 map[c] = nc;
