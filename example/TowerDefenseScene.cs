@@ -78,7 +78,7 @@ public class TowerDefenseScene
         g.radius = 15; g.laserrange = 15; g.bonus = 10; g.rotationSpeed = 20; g.repeattime = 0.5f; g.repeattimer = 1f; g.turnofftimer = 0.05f;
         g.anim = anim; g.navagnet = agent; g.center = go; g.tur = go;
         var tip = Make("tip", go.transform);
-        tip.transform.localPosition = new Vector3(0, 1, 0.6f);
+        tip.transform.localPosition = new Vector3(0, 1, 0.8f);
         g.tip = tip.transform; g.acline = tip.transform;
         g.gunline = Make("gunline", go.transform).AddComponent<LineRenderer>();
         g.gunline2 = Make("gunline2", go.transform).AddComponent<LineRenderer>();

@@ -4,10 +4,11 @@ using Xunit;
 /// <summary>The stand-in engine running the game's scripts: pools, timers, agents, the frame loop.</summary>
 public class EngineTests : SceneTest
 {
-    static GameObject Bullet()
+    internal static GameObject Bullet()
     {
         var b = Engine.Prefab("bullet");
         var box = b.AddComponent<BoxCollider>();
+        box.size = new Vector3(0.2f, 0.2f, 0.2f);
         b.AddComponent<Rigidbody>().useGravity = false;
         var move = b.AddComponent<bulletmove>();
         var destroy = b.AddComponent<bulletdestroy>();
@@ -19,26 +20,6 @@ public class EngineTests : SceneTest
         move.bulletflesh = b.AddComponent<AudioSource>();
         destroy.speed1 = 10; move.damage = 10;
         return b;
-    }
-
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void EnemyBulletPoolHandsOutInactiveCopiesAndGrowsOnlyWhenAllowed(bool willGrow)
-    {
-        var pool = Make("pool").AddComponent<enemybulletpooler>();
-        pool.pooledObject = Bullet();
-        pool.pooledAmount = 2;
-        pool.willGrow = willGrow;
-        Engine.Step();
-
-        var first = pool.GetPooledObject();
-        Assert.NotSame(pool.pooledObject, first);
-        Assert.False(first.activeSelf);
-        first.SetActive(true);
-        pool.GetPooledObject().SetActive(true);
-        var third = pool.GetPooledObject();
-        Assert.Equal(willGrow, third != null);
     }
 
     [Fact]

@@ -16,7 +16,7 @@ public abstract class SceneTest : IDisposable
         trackPR.mostkills = 0;
     }
 
-    public void Dispose() { }
+    public virtual void Dispose() { }
 
     protected static GameObject Make(string name, Transform parent = null, string tag = "Untagged", int layer = 0) =>
         TowerDefenseScene.Make(name, parent, tag, layer);
