@@ -89,13 +89,19 @@ public class TowerDefenseScene
         return go;
     }
 
-    public static TowerDefenseScene Build()
+    /// <summary>The main camera, 40 above the origin looking straight down.</summary>
+    public static Camera TopCamera()
     {
-        var s = new TowerDefenseScene();
         var cam = Make("camera", null, "MainCamera");
         cam.transform.position = new Vector3(0, 40, 0);
         cam.transform.rotation = Quaternion.Euler(90, 0, 0);
-        s.camera = cam.AddComponent<Camera>();
+        return cam.AddComponent<Camera>();
+    }
+
+    public static TowerDefenseScene Build()
+    {
+        var s = new TowerDefenseScene();
+        s.camera = TopCamera();
 
         s.ground = Make("ground", null, "ground");
         Box(s.ground, new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100));

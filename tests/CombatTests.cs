@@ -281,7 +281,7 @@ public class CombatTests : SceneTest
         }
         Engine.Run(2.1f);
         Assert.Equal(100 - 2 * 7, unit.currenthealth); // only the laser gun of behaviour 2 hurts
-        var fired = System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "shell(Clone)");
+        var fired = Named("shell(Clone)");
         Assert.Equal(2, fired.Length); // one shell a shot from gun 2
         Assert.Equal(towers[2].tip2.position, fired[0].transform.position);
         Assert.Equal(2, towers[2].muzzleflash.playCount);
@@ -369,9 +369,9 @@ public class CombatTests : SceneTest
 
         Engine.Run(3.4f);
         Assert.True(thrower.anim.GetBool("throw"));
-        Assert.Empty(System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "grenade(Clone)"));
+        Assert.Empty(Named("grenade(Clone)"));
         Engine.Run(0.5f);
-        var thrown = System.Array.Find(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "grenade(Clone)");
+        var thrown = Named("grenade(Clone)")[0];
         Assert.True(thrown.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(Vector3.zero, thrown.GetComponent<Rigidbody>().velocity);
         Assert.Equal(1000 - 40, Hp(near));
@@ -415,7 +415,7 @@ public class CombatTests : SceneTest
         spawner.spawnit();
         spawner.spawnit();
         Engine.Run(1f);
-        var planes = System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "ac130(Clone)");
+        var planes = Named("ac130(Clone)");
         Assert.Single(planes);
         Assert.Equal(100f / 255f, spawner.buttoncolor.color.r, 3);
         var p = planes[0].transform.position;
@@ -427,6 +427,6 @@ public class CombatTests : SceneTest
         Assert.Equal(1f, spawner.buttoncolor.color.r, 3);
         spawner.spawnit();
         Engine.Step();
-        Assert.Single(System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "ac130(Clone)"));
+        Assert.Single(Named("ac130(Clone)"));
     }
 }

@@ -10,9 +10,6 @@ public class TowerDefenseTests : SceneTest
 
     public TowerDefenseTests() { s = TowerDefenseScene.Build(); Engine.Step(); }
 
-    // The camera looks straight down from 40 up: screen (640, 360) is the world origin.
-    static Vector2 ScreenOf(float x, float z) => new Vector2(640 + x / 0.06415f, 360 + z / 0.06415f);
-
     GameObject Buy(string handler, float x, float z)
     {
         Engine.Send(s.control, handler);
