@@ -19,7 +19,7 @@ public class TowerDefenseScene
     {
         var go = new GameObject(name);
         go.tag = tag; go.layer = layer;
-        if (parent != null) { go.transform.parent = parent; go.transform.localPosition = Vector3.zero; }
+        if (parent != null) { go.transform.parent = parent; go.transform.localPosition = Vector3.zero; go.transform.localRotation = Quaternion.identity; }
         return go;
     }
 

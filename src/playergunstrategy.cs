@@ -281,8 +281,7 @@ public class playergunstrategy : MonoBehaviour {
     /// </summary>
     public void Updater() {
 
-                if (Physics.Raycast(ray, out laserhit, laserrange)) {
-                    if (laserhit.collider.tag == enemycolor || laserhit.collider.tag == enemybase.tag) {
+                if (Physics.Raycast(ray, out laserhit, laserrange) && (laserhit.collider.tag == enemycolor || laserhit.collider.tag == enemybase.tag)) {
                         switch (behavior) {
                         case 1:
                             // Playing only when not already playing keeps the flamethrower from
@@ -521,7 +520,6 @@ public class playergunstrategy : MonoBehaviour {
                 }
 
 
-            }
     }
 
     /// <summary>
