@@ -184,6 +184,7 @@ public class enemyai : MonoBehaviour
         // starts after 1 s and repeats every repeater2.
         InvokeRepeating("CheckForAlliesorPlayer", calltime, repeater);
         InvokeRepeating("GotoNextPoint", 1, repeater2);
+        StartCoroutine(Reload(reloadwait));
 
 
     }
@@ -241,7 +242,7 @@ public class enemyai : MonoBehaviour
                 // Counts down while the target is out of view; at or below justLostSight2 the
                 // target is forgotten.
                 justLostSight -= Time.deltaTime;
-                if (justLostSight > (justLostSight - 1) && attackDestination != null)
+                if (justLostSight > (justLostSight1 - 1) && attackDestination != null)
                 {
                     // Holds position inside attackRange; beyond it, chases at this soldier's own
                     // speed.
@@ -272,7 +273,7 @@ public class enemyai : MonoBehaviour
                     CheckForAlliesorPlayer();
                     GotoNextPoint();
                 }
-                else if (justLostSight > justLostSight2 && justLostSight <= (justLostSight - 1))
+                else if (justLostSight > justLostSight2 && justLostSight <= (justLostSight1 - 1))
                 {
                     nav.Resume();
                     nav.speed = speed;

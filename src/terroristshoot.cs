@@ -41,7 +41,7 @@ public class terroristshoot : MonoBehaviour
 		reloadtime = reloadthresh;
 		whichweapon = 1;
 		InvokeRepeating ("Updater", 0, updatetime);
-		InvokeRepeating ("Updaterslow", 0, updatetime2);
+		InvokeRepeating ("Updater2", 0, updatetime2);
 	}
 
 	void Update()
@@ -154,7 +154,7 @@ public class terroristshoot : MonoBehaviour
 	public void Updater2()
 	{
 		if (!Physics.Raycast (head.transform.position, transform.forward * sightrange, out hit) || 
-			Physics.Raycast(head.transform.position, transform.forward * sightrange, out hit) && (hit.collider.tag != "Player" || hit.collider.tag != "ally")) 
+			Physics.Raycast(head.transform.position, transform.forward * sightrange, out hit) && (hit.collider.tag != "Player" && hit.collider.tag != "ally")) 
 		{
 			fireit = false;
 		}

@@ -53,7 +53,7 @@ public class towerdefenseenemyai: MonoBehaviour {
         anim = GetComponentInChildren<Animator>();
         reloadtime = reloadthresh;
         whichweapon = 1;
-        InvokeRepeating("Updater", 0f, updatetime);
+        InvokeRepeating("Updater2", 0f, updatetime2);
     }
 	
 	void Update () {

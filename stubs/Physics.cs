@@ -93,7 +93,7 @@ namespace UnityEngine
             {
                 Bounds b = c.bounds;
                 float tmin = 0, tmax = float.PositiveInfinity;
-                bool inside = true;
+                bool inside = true, miss = false;
                 for (int i = 0; i < 3; i++)
                 {
                     float o = i == 0 ? origin.x : i == 1 ? origin.y : origin.z;
@@ -101,12 +101,12 @@ namespace UnityEngine
                     float lo = i == 0 ? b.min.x : i == 1 ? b.min.y : b.min.z;
                     float hi = i == 0 ? b.max.x : i == 1 ? b.max.y : b.max.z;
                     if (o < lo || o > hi) inside = false;
-                    if (Math.Abs(dir) < 1e-8f) { if (o < lo || o > hi) { tmin = float.PositiveInfinity; break; } continue; }
+                    if (Math.Abs(dir) < 1e-8f) { miss |= o < lo || o > hi; continue; }
                     float t1 = (lo - o) / dir, t2 = (hi - o) / dir;
                     tmin = Math.Max(tmin, Math.Min(t1, t2));
                     tmax = Math.Min(tmax, Math.Max(t1, t2));
                 }
-                if (inside || tmin > tmax || tmin > best) continue;
+                if (inside || miss || tmin > tmax || tmin > best) continue;
                 best = tmin;
                 hitInfo = new RaycastHit { collider = c, point = origin + d * tmin, distance = tmin };
             }
@@ -143,16 +143,17 @@ namespace UnityEngine
 
         static void Message(Collider a, Collider b, string phase)
         {
-            if (a.isTrigger || b.isTrigger)
-            {
-                Engine.Send(a.gameObject, "OnTrigger" + phase, b);
-                Engine.Send(b.gameObject, "OnTrigger" + phase, a);
-            }
-            else
-            {
-                Engine.Send(a.gameObject, "OnCollision" + phase, Hit(b));
-                Engine.Send(b.gameObject, "OnCollision" + phase, Hit(a));
-            }
+            bool trigger = a.isTrigger || b.isTrigger;
+            To(a, trigger ? "OnTrigger" + phase : "OnCollision" + phase, trigger ? b : Hit(b));
+            To(b, trigger ? "OnTrigger" + phase : "OnCollision" + phase, trigger ? a : Hit(a));
+        }
+
+        // To the collider's object and, when its rigidbody sits on a parent, to that object too.
+        static void To(Collider c, string message, object other)
+        {
+            Engine.Send(c.gameObject, message, other);
+            Rigidbody body = c.attachedRigidbody;
+            if (body != null && body.gameObject != c.gameObject) Engine.Send(body.gameObject, message, other);
         }
 
         static Collision Hit(Collider other) =>
