@@ -22,8 +22,9 @@ public class adcontrol : MonoBehaviour {
     void Update () {
         timershow = Time.timeSinceLevelLoad;
 
-        // Pausing only happens in the first second; after that, every frame without an ad resets
-        // timeScale to 1, overriding any other pause.
+        // Pausing only happens in the first second; every frame without an ad resets timeScale to
+        // 1, overriding any other pause. (The paused level time stays under 1, so the resume can't
+        // wait for it.)
         if (timershow < 1)
         {
             if (Advertisement.isShowing)
@@ -32,7 +33,7 @@ public class adcontrol : MonoBehaviour {
             }
         }
 
-        else if (!Advertisement.isShowing && timershow > 1)
+        if (!Advertisement.isShowing)
         {
             Time.timeScale = 1;
         }
