@@ -44,7 +44,6 @@ namespace UnityEngine
         public void SetTrigger(string name) => values[name] = true;
         public bool GetBool(string name) => values.TryGetValue(name, out var v) && v is bool b && b;
         public float GetFloat(string name) => values.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public int GetInteger(string name) => values.TryGetValue(name, out var v) && v is int i ? i : 0;
         internal override void CopyFrom(Component src) { base.CopyFrom(src); values = new Dictionary<string, object>(((Animator)src).values); }
     }
 
@@ -52,7 +51,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public bool isPlaying { get; private set; }
         /// <summary>Stand-in: how many times Play was called.</summary>
         public int playCount { get; private set; }
@@ -104,7 +102,7 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public bool autoBraking = true;
         public int avoidancePriority = 50;
-        public bool isStopped;
+        bool isStopped;
         public Vector3 velocity { get; private set; }
         bool hasPath;
         Vector3 dest;

@@ -92,10 +92,12 @@ public class CombatTests : SceneTest
         var gun = Defense(Vector3.zero, 9).GetComponent<playergunselect>();
         var a = Enemy(new Vector3(0, 0, 10));
         var b = Enemy(new Vector3(0, 0, 5));
+        var c = Enemy(new Vector3(0, 0, 8));
         Engine.Run(0.52f);
-        // the scan meets a first, then b as nearer: both are hit once, or b alone if met first
+        // the scan meets a, then b (nearer), then c (not nearer than b)
+        Assert.Equal(1000 - 25, Hp(a));
         Assert.Equal(1000 - 25, Hp(b));
-        Assert.True(Hp(a) == 1000 - 25 || Hp(a) == 1000);
+        Assert.Equal(1000, Hp(c));
         Assert.True(gun.boom.isPlaying);
     }
 

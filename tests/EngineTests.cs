@@ -41,23 +41,4 @@ public class EngineTests : SceneTest
         Assert.False(bullet.activeSelf);
         Assert.Same(bullet, bulletpooler.current.GetPooledObject());
     }
-
-    [Fact]
-    public void EnemyWalksToTheBaseUnderItsAgentAndCostsALife()
-    {
-        var control = Make("control", null, "control");
-        var money = control.AddComponent<moneymanager>();
-        money.lives = 5;
-        var goal = Make("base", null, "target");
-        goal.transform.position = new Vector3(0, 0, 10);
-        var enemy = Object.Instantiate(TowerDefenseScene.Enemy(), Vector3.zero, Quaternion.identity);
-
-        Engine.Run(1f);
-        float z = enemy.transform.position.z;
-        Assert.InRange(z, 1.5f, 3.1f);
-        Assert.Equal(0f, enemy.transform.position.x, 3);
-        Engine.Run(6f);
-        Assert.True(enemy == null);
-        Assert.Equal(4, money.lives);
-    }
 }

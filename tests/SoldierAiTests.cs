@@ -203,7 +203,7 @@ public class SoldierAiTests : SceneTest
         var player = Target("Player", new Vector3(6, 0, 10));
         Engine.Run(1f);
         Assert.True(ai.transform.position.z > 1f);
-        Assert.True(Vector3.Dot(ai.transform.forward, (player.transform.position - ai.transform.position).normalized) > 0.99f);
+        Assert.True((ai.transform.forward - (player.transform.position - ai.transform.position).normalized).magnitude < 0.05f);
         Assert.True(ai.fireit);
         Assert.True(Fired() >= 2);
         var wall = Make("wall");
