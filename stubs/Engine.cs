@@ -384,7 +384,7 @@ namespace UnityEngine
         {
             if (!go.inScene) { objects.Remove(go); return; }
             if (!objects.Contains(go)) objects.Add(go);
-            foreach (var child in go.transform.children) Enter(child.gameObject);
+            foreach (var child in go.transform.children.ToArray()) Enter(child.gameObject);
             if (!waking.Contains(go)) waking.Add(go);
             if (inFrame) Wake();
         }
