@@ -466,7 +466,11 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(src, null, map);
             foreach (var pair in map)
-                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+                if (pair.Key is Component c && !(c is Transform))
+                {
+                    CopyFields(c, (Component)pair.Value, map);
+                    ((Component)pair.Value).CopyFrom(c); // after the fields: a renderer's material is its own
+                }
             return copy;
         }
 
@@ -484,7 +488,6 @@ namespace UnityEngine
                 if (c is Transform) continue;
                 var nc = (Component)Activator.CreateInstance(c.GetType(), true);
                 nc.gameObject = go;
-                nc.CopyFrom(c);
                 go.components.Add(nc);
                 map[c] = nc;
             }
