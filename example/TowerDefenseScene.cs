@@ -135,7 +135,7 @@ public class TowerDefenseScene
             if (f.FieldType == typeof(Text)) f.SetValue(t, Make(f.Name).AddComponent<Text>());
             else if (f.FieldType != typeof(GameObject) || f.Name == "turret" || f.Name == "sellTower") continue;
             else if (f.Name.StartsWith("Real") || f.Name.StartsWith("real")) f.SetValue(t, Defense(f.Name));
-            else f.SetValue(t, Make(f.Name, f.Name.Length > 0 && IsPreview(f.Name) ? t.defensepieceshow.transform : null));
+            else f.SetValue(t, Make(f.Name, IsPreview(f.Name) ? t.defensepieceshow.transform : null));
         }
         t.moneymanager = s.money;
         return s;

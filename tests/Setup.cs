@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -6,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts from an empty scene, seeded Random and cleared statics.</summary>
-public abstract class SceneTest : IDisposable
+public abstract class SceneTest
 {
     protected SceneTest()
     {
@@ -15,8 +14,6 @@ public abstract class SceneTest : IDisposable
         wavespawner3.waveshow = 0;
         trackPR.mostkills = 0;
     }
-
-    public virtual void Dispose() { }
 
     protected static GameObject Make(string name, Transform parent = null, string tag = "Untagged", int layer = 0) =>
         TowerDefenseScene.Make(name, parent, tag, layer);
