@@ -200,6 +200,9 @@ public class playergunstrategy : MonoBehaviour {
            
         }
 
+        if (GetComponent<playerhealth>().currenthealth <= 0) {
+            alive = false;
+        }
         // Runs every frame after death. Repeated cancels are harmless, and a disabled agent stops
         // moving the body.
         if (!alive) {
@@ -247,7 +250,7 @@ public class playergunstrategy : MonoBehaviour {
 
                     // closestenemy is only refreshed while the target lives. A dead unit target is
                     // cleared so GoToBase can retarget.
-                    if (nearestCollider.GetComponent<playerhealth>().currenthealth > 0 || nearestCollider.GetComponent<basehealth>().currenthealth > 0) {
+                    if (nearestCollider.GetComponent<playerhealth>().currenthealth > 0) {
                         closestenemy = nearestCollider.bounds.center;
                     } else if(nearestCollider.GetComponent<playerhealth>().currenthealth <= 0) {
                         nearestCollider = null;

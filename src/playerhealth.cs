@@ -71,7 +71,10 @@ public class playerhealth : MonoBehaviour {
         // Runs every frame while health is at or below zero. Destroy waits deathtime so the death
         // animation can play.
         if (currenthealth <= 0) {
-            playergunstrag.navagnet.speed = 0f;
+            // A strategy unit has no playergunselect; its own script stops its agent.
+            if (playergunstrag != null) {
+                playergunstrag.navagnet.speed = 0f;
+            }
             anim.SetBool("Death_b", true);
             if (!goboom) {
                 Destroy(gameObject, deathtime);

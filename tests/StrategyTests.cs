@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
+using System.Linq;
 using Xunit;
 
 /// <summary>Green-vs-grey strategy: units, bases and income.</summary>
@@ -102,19 +103,32 @@ public class StrategyTests : SceneTest
     }
 
     [Fact]
-    public void ADeadUnitStopsItsTimersAndAgent()
+    public void UnitsAt0HealthStopFiringAndAreRemovedAndTheWinnersHeadForTheBase()
     {
-        var grey = Unit(false, new Vector3(0, 0, -20));
-        Engine.Run(0.6f);
-        grey.alive = false;
-        Engine.Step();
-        Assert.False(grey.navagnet.enabled);
-        var z = grey.transform.position.z;
-        var target = Unit(true, new Vector3(0, 0, z + 4)).GetComponent<playerhealth>();
-        target.GetComponent<playergunstrategy>().enabled = false;
-        Engine.Run(2f);
-        Assert.Equal(100, target.currenthealth);
-        Assert.Equal(z, grey.transform.position.z);
+        var greens = new[] { Unit(true, new Vector3(-1.5f, 0, -12)), Unit(true, new Vector3(1.5f, 0, -12)) };
+        var greys = new[] { Unit(false, new Vector3(-1.5f, 0, -20)), Unit(false, new Vector3(1.5f, 0, -20)) };
+        foreach (var g in greens) g.sniperdamage = 50;
+        foreach (var u in greens.Concat(greys)) u.navagnet.speed = 0.5f;
+        // Each dead grey's frame of death, shots and place then; a body stays for deathtime (1 s).
+        var died = new System.Collections.Generic.Dictionary<playergunstrategy, (int frame, int shots, Vector3 at)>();
+        for (int i = 0; i < 250; i++)
+        {
+            Engine.Step();
+            foreach (var u in greys)
+                if (u && u.GetComponent<playerhealth>().currenthealth <= 0 && !died.ContainsKey(u))
+                    died[u] = (i, u.muzzleflash.playCount, u.transform.position);
+            foreach (var (u, dead) in died)
+                if (u)
+                {
+                    Assert.Equal(dead.shots, u.muzzleflash.playCount);
+                    Assert.True((u.transform.position - dead.at).magnitude < 0.02f);
+                    if (i - dead.frame > 30) Assert.DoesNotContain(greens, g => g.nearestCollider == u.GetComponent<Collider>());
+                }
+        }
+        Assert.Equal(2, died.Count);
+        Assert.All(greys, u => Assert.False(u));
+        Assert.Contains(greens, g => g && g.nearestCollider == greyBase.GetComponent<BoxCollider>()
+            && g.navagnet.destination == greyBase.transform.position);
     }
 
     [Fact]
