@@ -138,6 +138,10 @@ public class TowerDefenseScene
             else f.SetValue(t, Make(f.Name, IsPreview(f.Name) ? t.defensepieceshow.transform : null));
         }
         t.moneymanager = s.money;
+        // The radar (mass 7) raises the range of the defenses near it.
+        t.realRadar.GetComponent<Rigidbody>().mass = 7;
+        var radar = t.realRadar.AddComponent<radarImproveRange>();
+        radar.radius = 10; radar.center = t.realRadar.transform;
         return s;
     }
 

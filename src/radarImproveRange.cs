@@ -18,8 +18,8 @@ public class radarImproveRange : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        
-        
+        // Defenses built after the radar get the long range too.
+        ImproveRange();
 	}
     /// <summary>
     /// On destroy, units still within radius that have long range go back to regular. Units of mass
@@ -41,7 +41,7 @@ public class radarImproveRange : MonoBehaviour {
     public void ImproveRange() {
         Collider[] hitColliders = Physics.OverlapSphere(center.transform.position, radius, LayerMask3);
         foreach (Collider hitCollider in hitColliders) {
-            if (hitCollider.tag == "Player" && hitCollider.GetComponent<Rigidbody>().mass != 7 && hitCollider.GetComponent<playergunselect>().laserrange == hitCollider.GetComponent<playergunselect>().laserrange || hitCollider.GetComponent<playergunselect>().laserrange == hitCollider.GetComponent<playergunselect>().laserRangeReg) {
+            if (hitCollider.tag == "Player" && hitCollider.GetComponent<Rigidbody>().mass != 7 && (hitCollider.GetComponent<playergunselect>().laserrange == hitCollider.GetComponent<playergunselect>().laserrange || hitCollider.GetComponent<playergunselect>().laserrange == hitCollider.GetComponent<playergunselect>().laserRangeReg)) {
                 hitCollider.GetComponent<playergunselect>().laserrange = hitCollider.GetComponent<playergunselect>().laserRangeLong;
                 hitCollider.GetComponent<playergunselect>().radius = hitCollider.GetComponent<playergunselect>().radiusLong;
             }

@@ -310,27 +310,13 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void RadarGivesNearbyUnitsLongRangeUntilItIsDestroyed()
+    public void RadarPlaysItsSoundEveryRepeat()
     {
-        var unit = Defense(new Vector3(3, 0, 0)).GetComponent<playergunselect>();
-        var far = Defense(new Vector3(30, 0, 0)).GetComponent<playergunselect>();
-        var radar = Make("radar");
-        var improve = radar.AddComponent<radarImproveRange>();
-        improve.radius = 5; improve.center = radar.transform;
-        var sound = radar.AddComponent<playradar>();
-        sound.radar = radar.AddComponent<AudioSource>();
+        var sound = Make("radar").AddComponent<playradar>();
+        sound.radar = sound.gameObject.AddComponent<AudioSource>();
         sound.repeat = 1;
-        Engine.Step();
-        improve.ImproveRange();
-        Assert.Equal(25f, unit.laserrange);
-        Assert.Equal(25f, unit.radius);
-        Assert.Equal(15f, far.laserrange);
         Engine.Run(3.05f);
         Assert.Equal(3, sound.radar.playCount);
-        Object.Destroy(radar);
-        Engine.Step();
-        Assert.Equal(15f, unit.laserrange);
-        Assert.Equal(15f, unit.radius);
     }
 
     [Fact]

@@ -125,6 +125,29 @@ public class TowerDefenseTests : SceneTest
     }
 
     [Fact]
+    public void ARadarGivesTheDefensesNearItTheLongRangeUntilItIsSold()
+    {
+        var near = Buy("ChangeActiveto1", 4, 0).GetComponent<playergunselect>();
+        var radar = Buy("ChangeActiveto23", 0, 0); // radius 10
+        var later = Buy("ChangeActiveto1", -4, 0).GetComponent<playergunselect>();
+        var far = Buy("ChangeActiveto1", 20, 0).GetComponent<playergunselect>();
+        Engine.Run(5f);
+        Assert.Equal(25f, near.laserrange);
+        Assert.Equal(25f, near.radius);
+        Assert.Equal(25f, later.laserrange);
+        Assert.Equal(15f, far.laserrange);
+        Assert.Equal(15f, radar.GetComponent<playergunselect>().laserrange); // mass 7: not itself
+
+        var p = ScreenOf(0, 0);
+        Touch(TouchPhase.Began, p.x, p.y);
+        Engine.Send(s.control, "Sell");
+        Engine.Step();
+        Assert.True(radar == null);
+        Assert.Equal(15f, near.laserrange);
+        Assert.Equal(15f, near.radius);
+    }
+
+    [Fact]
     public void TheSellPanelStaysUntilClosedAndThenATapElsewhereHidesIt()
     {
         Buy("ChangeActiveto1", 5, 0);
