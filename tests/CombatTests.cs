@@ -59,14 +59,29 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
-    public void AFlamethrowerBurnsWhileItsRayHitsAndARocketBlowsUpOnItsTarget()
+    public void AFlamethrowerBurnsOnlyTheEnemyItsFlamesReach()
     {
         var flame = Defense(Vector3.zero, 1).GetComponent<playergunselect>();
+        var reached = Enemy(new Vector3(0, 0, 5));
+        var other = Enemy(new Vector3(-6, 0, -6));
+        reached.GetComponent<health>().flamedamage = other.GetComponent<health>().flamedamage = 7;
+        Engine.Run(2.6f);
+        Assert.True(flame.flamethrower.isPlaying);
+        Assert.Same(reached.transform, flame.laserhit.collider.transform.parent);
+        // The stand-in simulates no particles: as the engine would, each flame that hits the enemy
+        // in front of the tip sends it OnParticleCollision.
+        Engine.Send(reached, "OnParticleCollision", flame.flamethrower.gameObject);
+        Engine.Send(reached, "OnParticleCollision", flame.flamethrower.gameObject);
+        Assert.Equal(1000 - 2 * 7, Hp(reached));
+        Assert.Equal(1000, Hp(other));
+    }
+
+    [Fact]
+    public void ARocketBlowsUpOnItsTarget()
+    {
         var rocket = Defense(new Vector3(20, 0, 0), 5).GetComponent<playergunselect>();
-        Enemy(new Vector3(0, 0, 5));
         var target = Enemy(new Vector3(20, 0, 5));
         Engine.Run(0.6f);
-        Assert.True(flame.flamethrower.isPlaying);
         Assert.Equal(1000 - 25, Hp(target));
         Assert.Equal(target.transform.position, rocket.rocketblow.transform.position);
     }
