@@ -17,8 +17,18 @@ public class playerai : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        // The unit leaves the tent for its first point.
+        nav.SetDestination(points[destPoint].position);
     }
 
-    
+    // Update is called once per frame
+    void Update()
+    {
+        // Within 1 unit of the current point it takes the next one, and stays at the last (the spot).
+        if (nav.remainingDistance <= 1 && destPoint < points.Length - 1)
+        {
+            destPoint++;
+            nav.SetDestination(points[destPoint].position);
+        }
+    }
 }

@@ -18,10 +18,13 @@ public class NodeBuildTests : SceneTest
         return spot;
     }
 
-    static GameObject Unit(string name)
+    // A unit walks from the tent by its two waypoints to the spot it was built for (points[2]).
+    static GameObject Unit(string name, Transform[] path)
     {
         var unit = Engine.Prefab(name);
-        unit.AddComponent<playerai>().points = new Transform[3];
+        var ai = unit.AddComponent<playerai>();
+        ai.nav = unit.AddComponent<NavMeshAgent>();
+        ai.points = new[] { path[0], path[1], null };
         return unit;
     }
 
@@ -32,9 +35,11 @@ public class NodeBuildTests : SceneTest
         manager.cam = cam; manager.distance = 100;
         manager.tent = Make("tent").transform;
         manager.tent.position = new Vector3(-10, 0, -10);
+        var path = new[] { Make("point1").transform, Make("point2").transform };
+        path[0].position = new Vector3(-10, 0, 0);
         var shop = Make("shop").AddComponent<shop>();
         foreach (var f in typeof(shop).GetFields())
-            if (f.FieldType == typeof(turretBlueprint)) f.SetValue(shop, new turretBlueprint { prefab = Unit(f.Name), cost = 10 });
+            if (f.FieldType == typeof(turretBlueprint)) f.SetValue(shop, new turretBlueprint { prefab = Unit(f.Name, path), cost = 10 });
         Engine.Step();
         return (manager, shop);
     }
@@ -87,6 +92,32 @@ public class NodeBuildTests : SceneTest
         Touch(TouchPhase.Ended, p.x, p.y);
         Assert.Single(All<playerai>());
         Assert.Contains("alreadybuilt", Debug.log);
+    }
+
+    [Fact]
+    public void ABuiltUnitWalksFromTheTentByItsPointsToItsOwnSpot()
+    {
+        var (manager, shop) = BuildMode();
+        var spots = new[] { Spot(new Vector3(5, 0, 5)), Spot(new Vector3(-5, 0, 8)) };
+        Engine.Step();
+        foreach (var spot in spots)
+        {
+            shop.selectmg();
+            var p = ScreenOf(spot.transform.position.x, spot.transform.position.z);
+            Touch(TouchPhase.Ended, p.x, p.y);
+        }
+        var units = All<playerai>();
+        var first = units[0];
+        int reached = 0; // how many of the first unit's points it has come within 1 of, in order
+        for (int i = 0; i < 500; i++)
+        {
+            Engine.Step();
+            if (reached < 2 && Vector3.Distance(first.transform.position, first.points[reached].position) <= 1) reached++;
+        }
+        Assert.Equal(2, reached);
+        Assert.Equal(2, units.Length);
+        Assert.Equal(spots[0].transform.position, first.transform.position);
+        Assert.Equal(spots[1].transform.position, units[1].transform.position);
     }
 
     [Fact]
