@@ -51,6 +51,7 @@ public class firemachinegun : MonoBehaviour {
             if (firewait <= 0f){
                 shoot.SetBool("shoot", true);
                 Instantiate(bullet, tip.position, tip.rotation);
+                bulletcount--; // each bullet spends one round
                 firewait = firetime;
             }
         }else if (!fireit){

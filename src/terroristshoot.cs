@@ -139,11 +139,11 @@ public class terroristshoot : MonoBehaviour
 
 	public void Updater()
 	{
-		// Only a hit on a Player or Ally tagged collider turns firing on; this method never turns
+		// Only a hit on a Player or ally tagged collider turns firing on; this method never turns
 		// it off.
 		if (Physics.Raycast (head.transform.position, transform.forward * sightrange, out hit)) 
 		{
-			if (hit.collider.tag == "Player" || hit.collider.tag == "Ally") 
+			if (hit.collider.tag == "Player" || hit.collider.tag == "ally") 
 			{
 				fireit = true;
 			}

@@ -192,14 +192,14 @@ public class towerdefenseenemyai: MonoBehaviour {
 
     /// <summary>
     /// Runs every updatetime seconds. It refreshes the destination and turns firing on when the
-    /// first collider hit ahead of head is tagged Player or Ally.
+    /// first collider hit ahead of head is tagged Player or ally.
     /// </summary>
     public void Updater()
     {
         nav.SetDestination(player.transform.position);
         if (Physics.Raycast(head.transform.position, transform.forward * sightrange, out hit))
         {
-            if (hit.collider.tag == "Player" || hit.collider.tag == "Ally")
+            if (hit.collider.tag == "Player" || hit.collider.tag == "ally")
             {
                 fireit = true;
             }

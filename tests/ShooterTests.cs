@@ -143,7 +143,7 @@ public class ShooterTests : SceneTest
     }
 
     [Fact]
-    public void TheMachineGunFiresFromTheTaggedTipWhileHeldAndItsShellsTrailAfter()
+    public void TheMachineGunFiresItsAmmoFromTheTaggedTipWhileHeldAndItsShellsTrailAfter()
     {
         var tip = Make("muzzle", null, "tip");
         tip.transform.position = new Vector3(2, 1, 0);
@@ -154,21 +154,24 @@ public class ShooterTests : SceneTest
         mg.shell = Make("shells").AddComponent<AudioSource>();
         mg.shoot = go.AddComponent<Animator>();
         mg.ammocount = Make("ammo").AddComponent<Text>();
-        mg.firetime = 0.2f; mg.bulco = 30; mg.shellfall1 = 0.5f;
+        mg.firetime = 0.2f; mg.bulco = 5; mg.shellfall1 = 0.5f;
         Engine.Step();
         mg.fireup();
         Engine.Run(0.5f);
         Assert.Equal(2, Fired());
         Assert.Equal(tip.transform.position, Named("bullet(Clone)")[0].transform.position);
-        Assert.Equal("30", mg.ammocount.text);
+        Assert.Equal("3", mg.ammocount.text);
         Assert.True(mg.cal.isPlaying);
+        Engine.Run(1.2f); // time for 8 rounds in all
+        Assert.Equal(5, Fired());
+        Assert.Equal("0", mg.ammocount.text);
         mg.fireend();
         Engine.Run(0.3f);
         Assert.False(mg.cal.isPlaying);
         Assert.True(mg.shell.isPlaying);
         Engine.Run(0.3f);
         Assert.False(mg.shell.isPlaying);
-        Assert.Equal(2, Fired());
+        Assert.Equal(5, Fired());
     }
 
     [Fact]

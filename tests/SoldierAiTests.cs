@@ -162,7 +162,7 @@ public class SoldierAiTests : SceneTest
     }
 
     [Fact]
-    public void ATerroristFiresWhileAPlayerIsAheadReloadsAndStopsWhenNoneIs()
+    public void ATerroristFiresWhileAnAllyIsAheadReloadsAndStopsWhenNoneIs()
     {
         var go = Body("terrorist");
         var t = go.AddComponent<terroristshoot>();
@@ -172,7 +172,7 @@ public class SoldierAiTests : SceneTest
         t.shell = Make("shells", go.transform).AddComponent<AudioSource>();
         t.muzzleflash = go.AddComponent<ParticleSystem>();
         t.firetime = 0.2f; t.bulco = 3; t.reloadthresh = 0.5f; t.sightrange = 20; t.updatetime = 0.25f; t.updatetime2 = 0.25f;
-        var player = Target("Player", new Vector3(0, 0, 8));
+        var player = Target("ally", new Vector3(0, 0, 8));
         Engine.Run(1f);
         Assert.True(t.fireit);
         Assert.Equal(3, Fired());
@@ -188,7 +188,7 @@ public class SoldierAiTests : SceneTest
     }
 
     [Fact]
-    public void ATowerDefenseSoldierFollowsThePlayerFacesItAndFiresOnlyWithItInSight()
+    public void ATowerDefenseSoldierFollowsThePlayerFacesItAndFiresOnlyWithAnAllyAheadInSight()
     {
         var go = Body("soldier");
         var ai = go.AddComponent<towerdefenseenemyai>();
@@ -200,7 +200,9 @@ public class SoldierAiTests : SceneTest
         ai.muzzleflash = go.AddComponent<ParticleSystem>();
         ai.speed = 1; ai.updatetime = 0.25f; ai.updatetime2 = 0.25f; ai.lookrange = 30; ai.rotationSpeed = 20;
         ai.firetime = 0.2f; ai.bulco = 10; ai.reloadthresh = 0.5f; ai.sightrange = 20;
-        var player = Target("Player", new Vector3(6, 0, 10));
+        var player = Make("Player", null, "Player"); // followed; without a collider the ray meets the ally ahead
+        player.transform.position = new Vector3(6, 0, 10);
+        var ally = Target("ally", new Vector3(3, 0, 5));
         Engine.Run(1f);
         Assert.True(ai.transform.position.z > 1f);
         Assert.True((ai.transform.forward - (player.transform.position - ai.transform.position).normalized).magnitude < 0.05f);
@@ -209,7 +211,7 @@ public class SoldierAiTests : SceneTest
         var wall = Make("wall");
         var box = wall.AddComponent<BoxCollider>();
         box.size = new Vector3(20, 4, 1);
-        wall.transform.position = (ai.transform.position + player.transform.position) * 0.5f;
+        wall.transform.position = (ai.transform.position + ally.transform.position) * 0.5f;
         Engine.Run(0.3f);
         Assert.False(ai.fireit);
     }
