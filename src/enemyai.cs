@@ -193,10 +193,12 @@ public class enemyai : MonoBehaviour
     void Update()
     {
         Debug.DrawRay(head.transform.position, transform.forward * attackRange);
-        // A target that was deactivated is dropped, and a new sight check runs at once.
-        if (attackDestination != null && !attackDestination.activeInHierarchy)
+        // A tracked target that was deactivated or destroyed is dropped, tracking ends, and a new
+        // sight check runs at once.
+        if (sightclock && (attackDestination == null || !attackDestination.activeInHierarchy))
         {
             attackDestination = null;
+            sightclock = false;
             CheckForAlliesorPlayer();
 
 
@@ -204,7 +206,7 @@ public class enemyai : MonoBehaviour
 
         if (attackDestination != null)
         {
-            if (!(Physics.Raycast(head.transform.position, transform.forward * attackRange, out hit2)) || ((Physics.Raycast(head.transform.position, transform.forward * attackRange, out hit2)) && (hit2.collider.tag != "player" || hit2.collider.tag != "ally")))
+            if (!(Physics.Raycast(head.transform.position, transform.forward * attackRange, out hit2)) || ((Physics.Raycast(head.transform.position, transform.forward * attackRange, out hit2)) && (hit2.collider.tag != "player" && hit2.collider.tag != "ally")))
             {
 
                 nav.destination = attackDestination.transform.position;
@@ -224,6 +226,9 @@ public class enemyai : MonoBehaviour
             dead = true;
             nav.enabled = false;
             Destroy(gameObject, deathtime);
+            // A dead soldier no longer looks, patrols or steers its disabled agent.
+            CancelInvoke();
+            return;
 
 
 
@@ -436,10 +441,11 @@ public class enemyai : MonoBehaviour
             else if (hit.collider.tag != "player" && hit.collider.tag == "ally")
             {
                 // Allies are tracked at any distance, but iseeyou, which Shoot requires, is set
-                // only inside attackRange.
+                // and a Shoot scheduled only inside attackRange.
                 if ((hit.collider.transform.position - transform.position).magnitude <= attackRange)
                 {
                     iseeyou = true;
+                    Invoke("Shoot", waitshoot);
                 }
 
                 justLostSight = justLostSight1;
@@ -565,7 +571,7 @@ public class enemyai : MonoBehaviour
         // set inside attackRange.
         if (sightclock && !sighted && !dead && iseeyou)
         {
-            if (bulletcount >= 0)
+            if (bulletcount > 0)
             {
                 anim.SetBool("Shoot_b", true);
                 GameObject bullet = enemybulletpooler.current.GetPooledObject();

@@ -123,7 +123,7 @@ public class enemyhealth : MonoBehaviour
         exploder.SetActive(false);
         engage = false;
         detect = false;
-        hitParticles = GetComponent<ParticleSystem>();
+        hitParticles = GetComponentInChildren<ParticleSystem>();
         inrange = false;
         attacktime = attackwait;
         deathsplat.SetActive(false);
@@ -142,10 +142,13 @@ public class enemyhealth : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The target is found again after the current one is destroyed.
+        // The target is found again after the current one is destroyed; with no tank left there is
+        // nothing to chase.
         if(player == null)
         {
-            player = GameObject.FindGameObjectWithTag("tank").transform;
+            GameObject tankleft = GameObject.FindGameObjectWithTag("tank");
+            if (tankleft == null) return;
+            player = tankleft.transform;
         }
         target = player;
         // Farther than hol from the target, the agent is switched back on and the unit counts as
@@ -207,7 +210,7 @@ public class enemyhealth : MonoBehaviour
 
 
             }
-            else if (hit.collider.tag != "tank" && hit.collider.GetComponent<Rigidbody>().mass != 2 || hit.collider == null)
+            else if (hit.collider.tag != "tank" && (hit.collider.GetComponent<Rigidbody>() == null || hit.collider.GetComponent<Rigidbody>().mass != 2) || hit.collider == null)
             {
                 engage = false;
                 nav.enabled = true;
@@ -236,7 +239,7 @@ public class enemyhealth : MonoBehaviour
 
 
 
-        if (detect == true && rb.mass != 2)
+        if (detect == true && rb.mass != 2 && currenthealth > 0)
 
         {
             Vector3 direc = target.position - transform.position;
@@ -244,9 +247,9 @@ public class enemyhealth : MonoBehaviour
             // Zeroing x and z of the rotation keeps the turn about the vertical axis only.
             rotate1.x = 0;
             rotate1.z = 0;
-            // The blend factor is timer times Time.maximumDeltaTime, clamped to 0–1. For example,
-            // timer 2 with 0.3333 gives about 0.67 of the turn each frame.
-            transform.rotation = Quaternion.Slerp(transform.rotation, rotate1, Mathf.Clamp01(timer * Time.maximumDeltaTime));
+            // The blend factor is timer times Time.deltaTime, clamped to 0–1. For example, timer 2
+            // at 50 frames a second gives 0.04 of the turn each frame.
+            transform.rotation = Quaternion.Slerp(transform.rotation, rotate1, Mathf.Clamp01(timer * Time.deltaTime));
 
             // react 1 keeps the unit on the chase branch for any thresh1 of 1 or more.
             react = 1;
@@ -315,6 +318,7 @@ public class enemyhealth : MonoBehaviour
 
             box.isTrigger = true;
             speed = 0;
+            nav.speed = speed;
         }
         else if (currenthealth > 0 && currenthealth <= lowhealth)
         {
@@ -336,7 +340,7 @@ public class enemyhealth : MonoBehaviour
     {
         currenthealth -= damage;
 
-        // The unit's own particle system is moved to the hit point before it plays.
+        // The hit particle system under the unit is moved to the hit point before it plays.
         hitParticles.transform.position = hitPoint;
         hitParticles.Play();
     }

@@ -117,6 +117,8 @@ public class newenemyai : MonoBehaviour
             die.Play();
             dead = true;
             nav.enabled = false;
+            // A dead unit stops hunting and shooting.
+            CancelInvoke();
             anim.SetBool("Death_b", true);
             Destroy(gameObject, deathtime);
         }

@@ -32,11 +32,11 @@ public class obstaclesetup : MonoBehaviour {
 			Vector3 spawnPosition = new Vector3 (Random.Range (-spawnValues.x, spawnValues.x), spawnValues.y, Random.Range (-spawnValues.z, spawnValues.z));
 			Quaternion spawnRotation = Quaternion.identity;
 			GameObject hold = (GameObject)Instantiate (obstacleToSpawn, spawnPosition, spawnRotation);
-			// Overlap checks only run when slot i is already filled, so on the first call from
-			// Start they are skipped.
-			if (obstaclehold [i] != null) {
+			// Overlap checks run against every slot already filled, so on the first call from
+			// Start each obstacle is kept off those placed before it.
+			if (obstaclehold [i] != null || i > 0) {
 				for (int j = 0; j < obstaclehold.Length; j++) {
-					while ((hold.GetComponent<BoxCollider> ().bounds).Intersects (obstaclehold[j].GetComponent<BoxCollider>().bounds)) {
+					while (obstaclehold[j] != null && (hold.GetComponent<BoxCollider> ().bounds).Intersects (obstaclehold[j].GetComponent<BoxCollider>().bounds)) {
 						hold.transform.position = new Vector3 (Random.Range (-spawnValues.x, spawnValues.x), spawnValues.y, Random.Range (-spawnValues.z, spawnValues.z));
 						Debug.Log ("yep");
 					}

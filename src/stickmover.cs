@@ -49,6 +49,7 @@ public class stickmover : MonoBehaviour
 	public float up;
 	public float turnnorm;
 	public float upnorm;
+	float waitupthresh;
 
 	// Use this for initialization
 	void Start () 
@@ -58,8 +59,9 @@ public class stickmover : MonoBehaviour
 		anim = GetComponentInChildren<Animator> ();
 		rb = GetComponent<Rigidbody> ();
 		// waitup starts at goup's inspector value and counts down while running before the body
-		// shift is applied.
-		waitup = goup;
+		// shift is applied; waitupthresh keeps that value, as goup becomes the body offset.
+		waitupthresh = goup;
+		waitup = waitupthresh;
 	}
 
 	/// <summary>
@@ -107,7 +109,7 @@ public class stickmover : MonoBehaviour
 
 			//ROTATE SOLDIER TO WHERE SHE SHOULD FACE
 		soldier.LookAt (soldier.position 
-				+ new Vector3 (rb.velocity.x*(xinput/xinput), 0, rb.velocity.z*(yinput/yinput)));
+				+ new Vector3 (rb.velocity.x, 0, rb.velocity.z));
 
 
 			//IF SHE RUNS, MAKE HER BODY SHIFT
@@ -128,7 +130,7 @@ public class stickmover : MonoBehaviour
 			// A velocity exactly equal to velthresh1 matches neither branch, so the pose keeps its
 			// last value for that step.
 			anim.SetFloat ("Body_Vertical_f", heightnorm-Mathf.Abs (xinput));		
-			waitup = goup;
+			waitup = waitupthresh;
 		}
 
 

@@ -141,7 +141,7 @@ public class terroristshoot : MonoBehaviour
 	{
 		// Only a hit on a Player or ally tagged collider turns firing on; this method never turns
 		// it off.
-		if (Physics.Raycast (head.transform.position, transform.forward * sightrange, out hit)) 
+		if (Physics.Raycast (head.transform.position, transform.forward, out hit, sightrange)) 
 		{
 			if (hit.collider.tag == "Player" || hit.collider.tag == "ally") 
 			{
@@ -153,8 +153,8 @@ public class terroristshoot : MonoBehaviour
 
 	public void Updater2()
 	{
-		if (!Physics.Raycast (head.transform.position, transform.forward * sightrange, out hit) || 
-			Physics.Raycast(head.transform.position, transform.forward * sightrange, out hit) && (hit.collider.tag != "Player" && hit.collider.tag != "ally")) 
+		if (!Physics.Raycast (head.transform.position, transform.forward, out hit, sightrange) || 
+			Physics.Raycast(head.transform.position, transform.forward, out hit, sightrange) && (hit.collider.tag != "Player" && hit.collider.tag != "ally")) 
 		{
 			fireit = false;
 		}

@@ -197,7 +197,7 @@ public class towerdefenseenemyai: MonoBehaviour {
     public void Updater()
     {
         nav.SetDestination(player.transform.position);
-        if (Physics.Raycast(head.transform.position, transform.forward * sightrange, out hit))
+        if (Physics.Raycast(head.transform.position, transform.forward, out hit, sightrange))
         {
             if (hit.collider.tag == "Player" || hit.collider.tag == "ally")
             {
@@ -211,7 +211,7 @@ public class towerdefenseenemyai: MonoBehaviour {
     /// </summary>
     public void Updater2()
     {
-        if((!Physics.Raycast(head.transform.position, transform.forward * sightrange, out hit) || (Physics.Raycast(head.transform.position, transform.forward * sightrange, out hit)) && (hit.collider.tag != "Player" && hit.collider.tag != "ally")))
+        if((!Physics.Raycast(head.transform.position, transform.forward, out hit, sightrange) || (Physics.Raycast(head.transform.position, transform.forward, out hit, sightrange)) && (hit.collider.tag != "Player" && hit.collider.tag != "ally")))
         {
             fireit = false;
         }

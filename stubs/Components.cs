@@ -107,17 +107,24 @@ namespace UnityEngine.AI
         bool hasPath;
         Vector3 dest;
 
-        public Vector3 destination { get => hasPath ? dest : transform.position; set => SetDestination(value); }
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, dest) : 0f;
+        public Vector3 destination { get => Active("GetDestination") && hasPath ? dest : transform.position; set => SetDestination(value); }
+        public float remainingDistance => Active("GetRemainingDistance") && hasPath ? Vector3.Distance(transform.position, dest) : 0f;
 
         public bool SetDestination(Vector3 target)
         {
-            if (!Engine.IsLive(this)) { Debug.LogError("\"SetDestination\" can only be called on an active agent"); return false; }
+            if (!Active("SetDestination")) return false;
             dest = target; hasPath = true;
             return true;
         }
-        public void Stop() => isStopped = true;
-        public void Resume() => isStopped = false;
+        public void Stop() { if (Active("Stop")) isStopped = true; }
+        public void Resume() { if (Active("Resume")) isStopped = false; }
+
+        // As in Unity, a disabled agent refuses path calls with an error.
+        bool Active(string call)
+        {
+            if (!Engine.IsLive(this)) Debug.LogError("\"" + call + "\" can only be called on an active agent");
+            return Engine.IsLive(this);
+        }
 
         internal static void MoveAll(float dt)
         {

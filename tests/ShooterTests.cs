@@ -39,6 +39,12 @@ public class ShooterTests : SceneTest
         Assert.Equal(new Vector3(-1, 0, -3), s.rb.velocity);
         Assert.Equal(new Vector3(-1, 0, -3).normalized, s.transform.forward);
 
+        Input.SetAxis("Horizontal", 0f); // one axis at rest
+        Input.SetAxis("Vertical", -0.9f);
+        Engine.Run(0.1f);
+        Assert.Equal(new Vector3(0, 0, -1), s.transform.forward);
+        Assert.DoesNotContain(Debug.log, l => l.StartsWith("Error"));
+
         Input.SetAxis("Horizontal", 0.1f);
         Input.SetAxis("Vertical", -0.1f);
         Engine.Run(0.1f);

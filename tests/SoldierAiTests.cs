@@ -71,7 +71,22 @@ public class SoldierAiTests : SceneTest
         Assert.True(Fired() >= 1);
         Assert.Equal(ai.tip.position, Named("bullet(Clone)")[0].transform.position);
         Engine.Run(5f);
-        Assert.True(Fired() > 4); // a magazine of 3 (+1 at zero), then a refill
+        Assert.True(Fired() > 3); // a magazine of 3, then a refill
+    }
+
+    [Fact]
+    public void ASoldierShootsAnAllyInRangeAndPatrolsAgainOnceItIsDestroyed()
+    {
+        var ai = Patroller();
+        var ally = Target("ally", new Vector3(0, 0, 9));
+        Engine.Run(1f);
+        Assert.Same(ally, ai.attackDestination);
+        Assert.True(Fired() >= 1);
+        Object.Destroy(ally);
+        Engine.Run(0.5f);
+        Assert.DoesNotContain(Debug.log, l => l.StartsWith("Error"));
+        Assert.False(ai.sightclock);
+        Assert.Equal(ai.speed, ai.nav.speed);
     }
 
     [Fact]
@@ -139,6 +154,14 @@ public class SoldierAiTests : SceneTest
         Assert.True(ai.anim.GetBool("Reload_b"));
         Engine.Run(1.5f);
         Assert.True(Fired() > 2);
+
+        ai.currenthealth = 0; // dies in the fight: no more shots or agent calls
+        ai.deathtime = 3;
+        Engine.Step();
+        int fired = Fired();
+        Engine.Run(2f);
+        Assert.Equal(fired, Fired());
+        Assert.DoesNotContain(Debug.log, l => l.StartsWith("Error"));
     }
 
     [Fact]
@@ -185,6 +208,9 @@ public class SoldierAiTests : SceneTest
         int fired = Fired();
         Engine.Run(1f);
         Assert.Equal(fired, Fired());
+        player.transform.position = new Vector3(0, 0, 50); // ahead, beyond sightrange
+        Engine.Run(1f);
+        Assert.False(t.fireit);
     }
 
     [Fact]
@@ -214,6 +240,10 @@ public class SoldierAiTests : SceneTest
         wall.transform.position = (ai.transform.position + ally.transform.position) * 0.5f;
         Engine.Run(0.3f);
         Assert.False(ai.fireit);
+        Object.Destroy(wall);
+        ally.transform.position = ai.transform.position + ai.transform.forward * 30; // beyond sightrange
+        Engine.Run(0.3f);
+        Assert.False(ai.fireit);
     }
 
     static enemyhealth TankEnemy(float mass, int thresh1, Vector3 at)
@@ -221,7 +251,7 @@ public class SoldierAiTests : SceneTest
         var go = Body("enemy");
         go.transform.position = at;
         go.AddComponent<Rigidbody>().mass = mass;
-        go.AddComponent<ParticleSystem>();
+        Make("hits", go.transform).AddComponent<ParticleSystem>();
         var e = go.AddComponent<enemyhealth>();
         e.nav = go.AddComponent<NavMeshAgent>();
         e.rb = go.GetComponent<Rigidbody>();
@@ -262,6 +292,13 @@ public class SoldierAiTests : SceneTest
         Assert.True(e.engage);
         Assert.Equal(2, Named("tankshell(Clone)").Length);
         Assert.True(e.maintank.isPlaying);
+
+        e.currenthealth = 0; // dead: stops where it is and shells no more
+        Engine.Step();
+        var at = e.transform.position;
+        Engine.Run(0.95f);
+        Assert.Equal(at, e.transform.position);
+        Assert.Equal(2, Named("tankshell(Clone)").Length);
     }
 
     [Fact]
@@ -287,10 +324,15 @@ public class SoldierAiTests : SceneTest
     {
         Tank(new Vector3(-40, 0, -40));
         var e = TankEnemy(mass, 0, Vector3.zero);
+        var rock = Make("rock"); // no rigidbody, in its sight
+        rock.AddComponent<BoxCollider>().size = new Vector3(1, 4, 100);
+        rock.transform.position = new Vector3(10, 0, 0);
         Engine.Step();
+        var at = e.transform.position;
         e.TakeDamage(10, new Vector3(1, 2, 3));
         Assert.Equal(90, e.currenthealth);
         Assert.Equal(new Vector3(1, 2, 3), e.hitParticles.transform.position);
+        Assert.Equal(at, e.transform.position);
         Assert.True(e.hitParticles.isPlaying);
         e.TakeDamageshell(70);
         Engine.Step();
