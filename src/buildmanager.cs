@@ -107,7 +107,7 @@ public class buildmanager : MonoBehaviour {
 			// playerai with at least three points.
 			_turret.GetComponent<playerai>().points [2] = hit.transform;
         
-			_turret = hit.transform.GetComponent<Node>().turret;
+			hit.transform.GetComponent<Node>().turret = _turret;
 			// Node.no true means free; clearing it makes later taps on this spot stop at the
 			// already-built check.
 			hit.transform.GetComponent<Node>().no = false;
@@ -138,7 +138,10 @@ public class buildmanager : MonoBehaviour {
 								Debug.Log("alreadybuilt");
 								return;
 							}
-							BuildTurretOn();
+							// Nothing is built before a blueprint is chosen.
+							if (CanBuild) {
+								BuildTurretOn();
+							}
 						}
                     }
 

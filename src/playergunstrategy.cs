@@ -141,7 +141,10 @@ public class playergunstrategy : MonoBehaviour {
         // Range is limited by the Raycast distance, not by the direction's length.
         ray = new Ray(tip.position, tip.transform.forward * laserrange);
 
-        dest = navagnet.destination;
+        // A dead unit's agent is disabled and has no destination to read.
+        if (navagnet.enabled) {
+            dest = navagnet.destination;
+        }
 
         anim.SetFloat("Speed_f", navagnet.velocity.magnitude);
         if (navagnet.velocity.magnitude > 0) {
@@ -180,10 +183,10 @@ public class playergunstrategy : MonoBehaviour {
                 Quaternion.Slerp(tur.transform.rotation, lookRotation, Time.deltaTime * rotationSpeed);
             }
             
-        }else if (nearestCollider != null && nearestCollider.tag == enemybase.tag) {
-            // Against the base, the aim uses the base collider's bounds centre rather than
-            // closestenemy.
-            if ((transform.position - closestenemy).magnitude <= laserrange) {
+        }else if (behavior != 9 && rb.mass != 8 && nearestCollider != null && nearestCollider.tag == enemybase.tag) {
+            // Against the base, range and aim use the base collider's bounds centre rather than
+            // closestenemy, which the scan only sets for units.
+            if ((transform.position - nearestCollider.bounds.center).magnitude <= laserrange) {
                 Vector3 direction = (nearestCollider.bounds.center - transform.position).normalized;
                 Quaternion lookRotation = Quaternion.LookRotation(new Vector3(direction.x, 0, direction.z));
                 transform.rotation =
@@ -191,8 +194,8 @@ public class playergunstrategy : MonoBehaviour {
             }
                 
         } else if (nearestCollider != null && behavior != 9 && rb.mass == 8 && nearestCollider.tag == enemybase.tag) {
-            if ((transform.position - closestenemy).magnitude <= laserrange) {
-                Vector3 direction = (closestenemy - tur.transform.position).normalized;
+            if ((transform.position - nearestCollider.bounds.center).magnitude <= laserrange) {
+                Vector3 direction = (nearestCollider.bounds.center - tur.transform.position).normalized;
                 Quaternion lookRotation = Quaternion.LookRotation(new Vector3(direction.x, 0, direction.z));
                 tur.transform.rotation =
            Quaternion.Slerp(tur.transform.rotation, lookRotation, Time.deltaTime * rotationSpeed);

@@ -74,8 +74,13 @@ public class NodeBuildTests : SceneTest
         var spot = Spot(new Vector3(5, 0, 5));
         var node = spot.GetComponent<Node>();
         Engine.Step();
-        shop.selectmg();
         var p = ScreenOf(5, 5);
+        Touch(TouchPhase.Ended, p.x, p.y); // no blueprint chosen yet: nothing is built
+        Assert.Empty(All<playerai>());
+        Assert.True(node.no);
+        Assert.DoesNotContain(Debug.log, l => l.StartsWith("Error"));
+
+        shop.selectmg();
         Touch(TouchPhase.Moved, p.x, p.y);
         Assert.True(node.hover);
 
