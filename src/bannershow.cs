@@ -4,6 +4,8 @@ using UnityEngine.Advertisements;
 
 public class bannershow : MonoBehaviour {
 
+    private BannerView bannerView;
+
     public void GoogleBan()
     {
         RequestBanner();
@@ -17,15 +19,18 @@ public class bannershow : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Each call builds a separate BannerView, and nothing here keeps or destroys an earlier one.
+    /// Each call builds a new BannerView and destroys the one before it.
     /// </summary>
     private void RequestBanner()
     {
        
         string adUnitId = "YOUR_ADMOB_BANNER_AD_UNIT_ID";
 
+        if (bannerView != null) {
+            bannerView.Destroy();
+        }
         // Create a 320x50 banner at the top of the screen.
-        BannerView bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Top);
+        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Top);
 
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();

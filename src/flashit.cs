@@ -15,9 +15,11 @@ public class flashit : MonoBehaviour
 	IEnumerator Blink ()
 	{
 		while (true) {
-            // Alpha flips between 0 and 1 every 0.5 seconds, a one-second cycle.
+            // Alpha flips between 0 and 1 every 0.5 seconds, a one-second cycle. Any other alpha
+            // starts at 1.
             switch (image.color.a.ToString()){
                 case "0":
+                default:
                     image.color = new Color(image.color.r, image.color.g, image.color.b, 1);
                     yield return new WaitForSeconds (0.5f);
                     break;

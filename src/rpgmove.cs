@@ -35,8 +35,8 @@ public class rpgmove : MonoBehaviour {
         onedone = false;
 
        
-        // Damage grows by 2 per wave, so wave 10 gives 70. Start runs only once, so a reused
-        // rocket keeps its first value.
+        // Damage grows by 2 per wave, so wave 10 gives 70. OnEnable sets it again each time the
+        // pool reuses the rocket.
         rpgdamage = 50 + (wavespawner3.waveshow * 2);
 
     }
@@ -50,6 +50,7 @@ public class rpgmove : MonoBehaviour {
         speed = speed1;
         explode.Stop();
         onedone = false;
+        rpgdamage = 50 + (wavespawner3.waveshow * 2);
 
         // Three-second lifetime. Deactivating the object stops its coroutines, so an earlier hit
         // ends this timer.
@@ -66,6 +67,8 @@ public class rpgmove : MonoBehaviour {
 
         Collider[] hitColliders = Physics.OverlapSphere(center.transform.position, radius, LayerMask);
         float minSqrDistance = Mathf.Infinity;
+        // Nearest first, so the one collider hit below is the nearest in range.
+        System.Array.Sort(hitColliders, (a, b) => (center.transform.position - a.transform.position).sqrMagnitude.CompareTo((center.transform.position - b.transform.position).sqrMagnitude));
         foreach (Collider hitCollider in hitColliders) {
 
 

@@ -41,8 +41,8 @@ public class startsmoke : MonoBehaviour {
             Destroy(gameObject, donetime);
         }
 
-        // Runs on every trigger entry, not only ground contact, so each entry damages enemies in
-        // range again.
+        // Only the explosion on the ground damages enemies in range.
+        if (col.tag != "ground") return;
         Collider[] cols = Physics.OverlapSphere(rb.transform.position, radius, LayerMask3);
 
         for (int i = 0; i < cols.Length; i++)

@@ -1001,8 +1001,12 @@ public class touchspawn : MonoBehaviour {
 				if(storeRayHit == false){
 					// RaycastHit is a struct, so this keeps its own copy of the hit. rayhit is
 					// overwritten by every later raycast, and tempRayHit is the one buildIt() uses
-					// for placement.
+					// for placement. When the last ray met something other than ground, or nothing,
+					// the defense goes where the preview shows.
 					tempRayHit = rayhit; // storing off rayhit
+					if (rayhit.collider == null || rayhit.collider.tag != "ground") {
+						tempRayHit.point = defensepieceshow.transform.position;
+					}
 					storeRayHit = true; // that it has been done before if you want to fix it by going back
 				}
 			}

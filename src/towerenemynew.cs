@@ -93,6 +93,8 @@ public class towerenemynew : MonoBehaviour {
 		if (health.currenthealth <= 0) {
 			navagent.speed = 0;
 			navagent.enabled = false;
+			// A dead enemy no longer searches, walks or explodes.
+			CancelInvoke ("Updater");
 			Destroy (gameObject, 2f);
             triggerbox.layer = 20;
 		}
@@ -105,7 +107,7 @@ public class towerenemynew : MonoBehaviour {
 
 		anim.SetFloat ("Speed_f", navagent.speed);
 
-		if (inrange) {
+		if (inrange && closestenemy != null) {
 			Vector3 direction = (closestenemy.position - transform.position).normalized;
 			Quaternion lookRotation = Quaternion.LookRotation (new Vector3 (direction.x, 0, direction.z));
 			transform.rotation = Quaternion.Slerp (transform.rotation, lookRotation, Time.deltaTime * rotationSpeed);
@@ -122,9 +124,11 @@ public class towerenemynew : MonoBehaviour {
         Collider closestenemycol = null;
         float minSqrDistance = Mathf.Infinity;
 
-        // Behavior 1 never searches, so closestenemy keeps whatever it held before.
+        // Behavior 1 never searches, so closestenemy keeps whatever it held before. The others
+        // drop a defender that has left the radius.
         if (enemybehavior != 1)
         {
+            closestenemy = null;
             for (int i = 0; i < enemiesinrange.Length; i++)
             {
                 Vector3 difference = center.transform.position - enemiesinrange[i].transform.position;
@@ -235,6 +239,8 @@ public class towerenemynew : MonoBehaviour {
                         anim.SetBool("Death_b", true);
                         Destroy(gameObject, 1f);
                         blood.SetActive(true);
+                        // One blast: the enemy stops searching until it is removed.
+                        CancelInvoke("Updater");
                     }
 				}
 			} else if (closestenemy == null) {

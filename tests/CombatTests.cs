@@ -272,6 +272,30 @@ public class CombatTests : SceneTest
         Assert.Equal(40, unit.currenthealth);
         Engine.Run(0.5f);
         Assert.False(rocket.activeSelf);
+
+        wavespawner3.waveshow = 7; // reused in a later wave: 50 + 2 x 7
+        rocket.transform.position = new Vector3(0, 1, 0);
+        rocket.transform.rotation = Quaternion.identity;
+        rocket.SetActive(true);
+        Engine.Run(0.7f);
+        Assert.Equal(40 - 64, unit.currenthealth);
+    }
+
+    [Fact]
+    public void ARocketWithTwoUnitsInItsRadiusHitsTheNearer()
+    {
+        var pool = Make("pool").AddComponent<rpgpooler>();
+        pool.pooledObject = Rocket();
+        pool.pooledAmount = 1;
+        var farther = Defense(new Vector3(0, 0, 1.2f)).GetComponent<playerhealth>();
+        var nearer = Defense(new Vector3(0, 0, -0.9f)).GetComponent<playerhealth>();
+        Engine.Step();
+        var rocket = rpgpooler.current.GetPooledObject();
+        rocket.transform.position = new Vector3(0, 1, 0);
+        rocket.SetActive(true);
+        Engine.Run(0.1f);
+        Assert.Equal(100, farther.currenthealth);
+        Assert.Equal(50, nearer.currenthealth);
     }
 
     [Fact]
@@ -369,6 +393,9 @@ public class CombatTests : SceneTest
         thrower.grenade = grenade; thrower.throwtime = 10; thrower.donetime = 1;
         thrower.hand = Make("hand", soldier.transform).transform;
         thrower.hand.localPosition = new Vector3(0, 1.5f, 0);
+        var bush = Make("bush"); // a trigger the grenade starts in: no damage before it lands
+        var leaves = bush.AddComponent<BoxCollider>();
+        leaves.isTrigger = true; leaves.size = new Vector3(2, 1, 2); leaves.center = new Vector3(0, 1.5f, 0);
 
         Engine.Run(3.4f);
         Assert.True(thrower.anim.GetBool("throw"));

@@ -89,6 +89,12 @@ public class EnemyTests : SceneTest
         Assert.Equal(0f, e.navagent.speed);
         Vector3 to = (near.transform.position - enemy.transform.position);
         Assert.InRange(to.magnitude, 0f, e.threshhold);
+
+        foreach (var d in GameObject.FindGameObjectsWithTag("Player")) d.transform.position += new Vector3(0, 0, -40); // out of its radius
+        Engine.Run(0.5f);
+        Assert.Null(e.closestenemy);
+        Assert.False(e.inrange);
+        Assert.Equal(new Vector3(0, 0, 20), e.navagent.destination);
     }
 
     [Fact]
@@ -98,14 +104,19 @@ public class EnemyTests : SceneTest
         enemy.GetComponent<towerenemynew>().enemyselect = 1;
         var hit = Defender(new Vector3(0, 0, -6));
         var far = Defender(new Vector3(7, 0, -6));
+        var dead = Spawn(3, new Vector3(7, 0, -8)); // beside far, killed before its first search
+        dead.GetComponent<towerenemynew>().enemyselect = 1;
+        Engine.Step();
+        dead.GetComponent<health>().TakeDamage(100);
         Engine.Run(1f);
         Assert.True(enemy.GetComponent<towerenemynew>().explosion.isPlaying);
-        Assert.True(hit.GetComponent<playerhealth>().currenthealth <= 50);
+        Assert.Equal(1, enemy.GetComponent<towerenemynew>().explosion.playCount); // one blast
+        Assert.Equal(50, hit.GetComponent<playerhealth>().currenthealth);
         Assert.Equal(100, far.GetComponent<playerhealth>().currenthealth);
         Engine.Run(1.1f);
         Assert.True(enemy == null);
         Assert.Equal(10, money.lives);
-        Assert.Equal(0, trackPR.mostkills);
+        Assert.Equal(1, trackPR.mostkills); // the one killed
     }
 
     [Fact]

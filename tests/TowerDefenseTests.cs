@@ -65,8 +65,14 @@ public class TowerDefenseTests : SceneTest
         Assert.True(t.sniper.activeSelf);
         Assert.False(t.pistol.activeSelf);
         Assert.Same(t.RealSniper, t.turret);
+        var rock = Make("rock"); // the drag ends over something that is not ground
+        rock.AddComponent<BoxCollider>().center = new Vector3(0, 1, 0);
+        rock.transform.position = new Vector3(-6, 0, 6);
+        var r = ScreenOf(-6, 6);
+        Touch(TouchPhase.Moved, r.x, r.y);
+        Assert.Equal(6f, t.defensepieceshow.transform.position.x, 1);
 
-        Touch(TouchPhase.Ended, p.x, p.y);
+        Touch(TouchPhase.Ended, r.x, r.y);
         Assert.True(t.buyprompt.activeSelf);
         var q = ScreenOf(-6, -2);
         Touch(TouchPhase.Ended, q.x, q.y); // a later release keeps the first spot

@@ -142,6 +142,9 @@ public class TutorialUiTests : SceneTest
         var blink = Make("arrow");
         var image = blink.AddComponent<Image>();
         blink.AddComponent<flashit>();
+        var half = Make("half").AddComponent<Image>();
+        half.color = new Color(1, 1, 1, 0.5f); // neither 0 nor 1: blinks from 1
+        half.gameObject.AddComponent<flashit>();
         var sprite = Make("sprite");
         var rend = sprite.AddComponent<SpriteRenderer>();
         var flasher = sprite.AddComponent<flash>();
@@ -161,8 +164,10 @@ public class TutorialUiTests : SceneTest
 
         Engine.Step();
         Assert.Equal(0f, image.color.a);
+        Assert.Equal(1f, half.color.a);
         Engine.Run(0.5f);
         Assert.Equal(1f, image.color.a);
+        Assert.Equal(0f, half.color.a);
         Assert.True(rend.enabled);
         Engine.Run(0.5f); // 1.02 s
         Assert.Equal(0f, image.color.a);
