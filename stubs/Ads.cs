@@ -38,8 +38,7 @@ namespace GoogleMobileAds.Api
         public readonly AdPosition position;
         public BannerView(string adUnitId, AdSize size, AdPosition position) { this.adUnitId = adUnitId; this.size = size; this.position = position; }
         public void LoadAd(AdRequest request) => loaded.Add(this);
-        /// <summary>Stand-in: the banner is taken down.</summary>
-        public bool destroyed { get; private set; }
-        public void Destroy() => destroyed = true;
+        /// <summary>Stand-in: no banner is ever shown, so there is nothing to take down.</summary>
+        public void Destroy() { }
     }
 }
