@@ -17,7 +17,7 @@ public class buttonFade : MonoBehaviour {
 	void Start () {
         buttonColor = GetComponent<Image>();
         // Set once, so later changes to costofTower don't update the label.
-        coinCount.text = string.Empty + costofTower;
+        coinCount.text = "" + costofTower;
 	}
 	
 	// Update is called once per frame

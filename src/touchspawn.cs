@@ -104,7 +104,8 @@ public class touchspawn : MonoBehaviour {
     
 	public void Awake(){
 		if(tut){ 
-			(wavespawner3 = GetComponent<wavespawner3>()).enabled = false;
+			wavespawner3 = GetComponent<wavespawner3>();
+			wavespawner3.enabled = false;
 		}
 	}
 	// Use this for initialization
