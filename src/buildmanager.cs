@@ -102,7 +102,7 @@ public class buildmanager : MonoBehaviour {
 	public void BuildTurretOn()
 	{
 			Debug.Log ("buildturreton");
-			GameObject _turret = (GameObject)Instantiate (turretToBuild.prefab, tent.position, Quaternion.identity);
+			GameObject _turret = Instantiate (turretToBuild.prefab, tent.position, Quaternion.identity);
 			// The third waypoint of the unit becomes the tapped spot, so the prefab needs a
 			// playerai with at least three points.
 			_turret.GetComponent<playerai>().points [2] = hit.transform;

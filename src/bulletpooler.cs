@@ -27,7 +27,7 @@ public class bulletpooler : MonoBehaviour {
         pooledObjects = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObject);
+            GameObject obj = Instantiate(pooledObject);
             obj.SetActive(false);
             pooledObjects.Add(obj);
         }
@@ -51,7 +51,7 @@ public class bulletpooler : MonoBehaviour {
         if(willGrow)
          {
             // A grown bullet is not deactivated, so it keeps the prefab's active state.
-            GameObject obj = (GameObject)Instantiate(pooledObject);
+            GameObject obj = Instantiate(pooledObject);
             pooledObjects.Add(obj);
             return obj;
         }

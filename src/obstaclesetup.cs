@@ -12,7 +12,7 @@ public class obstaclesetup : MonoBehaviour {
 	void Start () {
 
 		// The array length is fixed by hazardCount at start. ReArrange fills one slot per index.
-		obstaclehold = new GameObject[(int)hazardCount];
+		obstaclehold = new GameObject[hazardCount];
 
 		ReArrange ();
 	}
@@ -27,11 +27,11 @@ public class obstaclesetup : MonoBehaviour {
 	{
 		for (int i = 0; i < hazardCount; i++) {
 			
-			GameObject obstacleToSpawn = obstacles[Random.Range(0,(int)obstacles.Length)];
+			GameObject obstacleToSpawn = obstacles[Random.Range(0,obstacles.Length)];
 			
 			Vector3 spawnPosition = new Vector3 (Random.Range (-spawnValues.x, spawnValues.x), spawnValues.y, Random.Range (-spawnValues.z, spawnValues.z));
 			Quaternion spawnRotation = Quaternion.identity;
-			GameObject hold = (GameObject)Instantiate (obstacleToSpawn, spawnPosition, spawnRotation);
+			GameObject hold = Instantiate (obstacleToSpawn, spawnPosition, spawnRotation);
 			// Overlap checks run against every slot already filled, so on the first call from
 			// Start each obstacle is kept off those placed before it.
 			if (obstaclehold [i] != null || i > 0) {
