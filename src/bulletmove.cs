@@ -48,7 +48,7 @@ public class bulletmove : MonoBehaviour {
             bulletflesh.Play();
             blood.Play();
             speed = 0;
-            StartCoroutine(MyMethod());
+            StartCoroutine(DestroyAfterHit());
 
         }
 
@@ -58,7 +58,7 @@ public class bulletmove : MonoBehaviour {
             bulletDestroy.bull.SetActive(false);
             blood.Play();
             speed = 0;
-            StartCoroutine(MyMethod());
+            StartCoroutine(DestroyAfterHit());
         }
 
         else if (col.collider.gameObject.tag == "ally")
@@ -69,7 +69,7 @@ public class bulletmove : MonoBehaviour {
             bulletDestroy.bull.SetActive(false);
             blood.Play();
             speed = 0;
-            StartCoroutine(MyMethod());
+            StartCoroutine(DestroyAfterHit());
         }
 
 
@@ -79,7 +79,7 @@ public class bulletmove : MonoBehaviour {
     /// <summary>
     /// The 0.75 s wait lets the blood and sound play before the bullet returns to the pool.
     /// </summary>
-    IEnumerator MyMethod()
+    IEnumerator DestroyAfterHit()
     {
         yield return new WaitForSeconds(0.75f);
         bulletDestroy.Destroy();

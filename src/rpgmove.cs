@@ -54,7 +54,7 @@ public class rpgmove : MonoBehaviour {
 
         // Three-second lifetime. Deactivating the object stops its coroutines, so an earlier hit
         // ends this timer.
-        StartCoroutine(MyMethod2());
+        StartCoroutine(DisableAfterLifetime());
     }
 
     private void FixedUpdate() {
@@ -88,7 +88,7 @@ public class rpgmove : MonoBehaviour {
                     }
                     // The half-second delay lets the explosion play before the rocket returns to
                     // the pool.
-                    StartCoroutine(MyMethod());
+                    StartCoroutine(DisableAfterExplosion());
                     done = true;
                 }
 
@@ -104,7 +104,7 @@ public class rpgmove : MonoBehaviour {
             if (!explode.isPlaying) {
                 explode.Play();
             }
-            StartCoroutine(MyMethod());
+            StartCoroutine(DisableAfterExplosion());
             speed = 0;
             done = true;
 
@@ -112,13 +112,13 @@ public class rpgmove : MonoBehaviour {
     }
 
 
-    IEnumerator MyMethod() {
+    IEnumerator DisableAfterExplosion() {
         
         yield return new WaitForSeconds(0.5f);
         gameObject.SetActive(false);
     }
 
-    IEnumerator MyMethod2() {
+    IEnumerator DisableAfterLifetime() {
 
         yield return new WaitForSeconds(3);
         gameObject.SetActive(false);
